@@ -29,10 +29,10 @@ mkfifo enter
 dotnet "$root/001_SerialReceive/bin/Debug/net10.0/SerialReceive.dll" < enter > recv.out & recv=$!; pids+=($recv)
 exec 3> enter
 waitfor holds $recv COM2
-for piece in 'one\n' 'tw' 'o\n' '\n' 'three\n'; do printf "$piece" > COM1; sleep 0.5; done
+for piece in 'one\n' 'tw' 'o\n' '\n' 'three\nfour\n'; do printf "$piece" > COM1; sleep 0.5; done
 echo >&3
 waitfor gone $recv
-check SerialReceive "$(printf 'Recv:%s\n' one two '' three)" "$(cat recv.out; gone $recv || echo still running)"
+check SerialReceive "$(printf 'Recv:%s\n' one two '' three four)" "$(cat recv.out; gone $recv || echo still running)"
 
 echo "$passed passed, $failed failed"
 [ $failed = 0 ]

@@ -23,8 +23,11 @@ namespace SerialReceive
         {
             SerialPort serialPort = (SerialPort)sender;
             // ReadLine blocks until the NewLine sequence arrives, so a partial line waits inside
-            // the handler.
-            Console.WriteLine("Recv:" + serialPort.ReadLine());
+            // the handler. One event may bring several lines, so read on while bytes are buffered.
+            do
+            {
+                Console.WriteLine("Recv:" + serialPort.ReadLine());
+            } while (serialPort.BytesToRead > 0);
         }
     }
 }
