@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # End-to-end test: runs SerialSend and SerialReceive over a socat null-modem pair COM1 <-> COM2.
 cd "$(dirname "$0")" && root=$PWD
-for p in 001_SerialReceive 002_SerialSend; do dotnet build -v q --nologo $p >/dev/null || exit 1; done
+for p in SerialReceive SerialSend; do dotnet build -v q --nologo $p >/dev/null || exit 1; done
 rm -rf .test && mkdir .test && cd .test || exit 1
 pids=()
 trap 'kill "${pids[@]}" 2>/dev/null' EXIT
@@ -19,14 +19,14 @@ waitfor test -e COM2
 
 cat COM2 > com2.out & com2=$!; pids+=($com2)
 waitfor holds $com2 COM2
-sent=$(timeout 60 dotnet "$root/002_SerialSend/bin/Debug/net10.0/SerialSend.dll")
+sent=$(timeout 60 dotnet "$root/SerialSend/bin/Debug/net10.0/SerialSend.dll")
 sleep 1
 kill $com2
 check SerialSend "$(yes Send:1234567890 | head -10; yes 1234567890 | head -10)" "$sent
 $(cat com2.out)"
 
 mkfifo enter
-dotnet "$root/001_SerialReceive/bin/Debug/net10.0/SerialReceive.dll" < enter > recv.out & recv=$!; pids+=($recv)
+dotnet "$root/SerialReceive/bin/Debug/net10.0/SerialReceive.dll" < enter > recv.out & recv=$!; pids+=($recv)
 exec 3> enter
 waitfor holds $recv COM2
 for piece in 'one\n' 'tw' 'o\n' '\n' 'three\nfour\n'; do printf "$piece" > COM1; sleep 0.5; done
